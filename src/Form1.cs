@@ -71,7 +71,7 @@ namespace MyNote
     private StringFormat sf = new StringFormat();
 
     private byte Disegna = 0;
-    string PercorsoEXE = Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase) + "\\";      //Percorso dove è collocato l'EXE sul palmare
+    string PercorsoEXE = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location) + "/";      //Percorso dove è collocato l'EXE sul palmare
     bool ImmagineModificata = false;
     Color ColoreSfondo = Color.FromArgb(255, 230, 173);
     StringFormat Centra = new StringFormat();
@@ -120,8 +120,8 @@ namespace MyNote
        DimensionePulsanti /= 2;
       }
 
-      if(!Directory.Exists(PercorsoEXE+"Note\\"))                                                                 //Controlla l'esistenza della cartella "Note" e se non c'è la crea
-        Directory.CreateDirectory(PercorsoEXE+"Note\\");
+      if(!Directory.Exists(PercorsoEXE+"Note/"))                                                                 //Controlla l'esistenza della cartella "Note" e se non c'è la crea
+        Directory.CreateDirectory(PercorsoEXE+"Note/");
 
       CaricaImmaginiSOLOPrimoAvvio();                                                                             //Carica le immagini della barra superiore e inferiore
       CaricaImpostazioni();                                                                                       //Carica le impostazioni della penna e del colore cosi come le abbiamo lasciate
@@ -220,7 +220,7 @@ namespace MyNote
             ImmagineModificata = false;
             // The page is written as PNG even though the name ends in .tmp. SalvaThumb then reads
             // that file back, so the order of these two lines matters.
-            MainPicture.Image.Save(PercorsoEXE+"Note\\"+NumeroImmagineAttuale+".tmp", ImageFormat.Png);
+            MainPicture.Image.Save(PercorsoEXE+"Note/"+NumeroImmagineAttuale+".tmp", ImageFormat.Png);
             SalvaThumb();
           }
     }
@@ -886,7 +886,7 @@ namespace MyNote
               SaveFileDialog SalvaImmagineFinale = new SaveFileDialog();
                 SalvaImmagineFinale.Filter = "Immagine (*.png)|*.png";
               if(SalvaImmagineFinale.ShowDialog() == DialogResult.OK)
-                File.Copy(PercorsoEXE+"Note\\"+NumeroImmagineAttuale+".tmp", SalvaImmagineFinale.FileName);
+                File.Copy(PercorsoEXE+"Note/"+NumeroImmagineAttuale+".tmp", SalvaImmagineFinale.FileName);
               SalvaImmagineFinale.Dispose();
              }
              break;
@@ -942,7 +942,7 @@ namespace MyNote
                     Grafica = null;
                   }
 
-                  MainPicture.Image = new Bitmap(PercorsoEXE+"Note\\"+NumeroImmagineAttuale+".tmp");
+                  MainPicture.Image = new Bitmap(PercorsoEXE+"Note/"+NumeroImmagineAttuale+".tmp");
                   Grafica  = Graphics.FromImage(MainPicture.Image);
                   MostraGriglia(false);
               }
@@ -970,28 +970,28 @@ namespace MyNote
                 // free while the pages in between shift up by one. It then takes the target slot.
                 // Without this step the first move in the loop would collide with the file still
                 // holding that name.
-                File.Move(PercorsoEXE+"Note\\"+numeroPaginaDaSpostarE+".tmp", (PercorsoEXE+"Note\\"+numeroPaginaDaSpostarE)+"_.tmp");
-                File.Move(PercorsoEXE+"Note\\"+numeroPaginaDaSpostarE+"_thumb.tmp", (PercorsoEXE+"Note\\"+numeroPaginaDaSpostarE)+"_thumb_.tmp");
+                File.Move(PercorsoEXE+"Note/"+numeroPaginaDaSpostarE+".tmp", (PercorsoEXE+"Note/"+numeroPaginaDaSpostarE)+"_.tmp");
+                File.Move(PercorsoEXE+"Note/"+numeroPaginaDaSpostarE+"_thumb.tmp", (PercorsoEXE+"Note/"+numeroPaginaDaSpostarE)+"_thumb_.tmp");
 
               // The loop walks downward from the page just before the dragged one, so every rename
               // goes into a number that is already empty. Walking upward would overwrite the next
               // page.
               for(short i = (byte)(numeroPaginaDaSpostarE-1); i >= PaginaDopo; i--)
               {
-                File.Move(PercorsoEXE+"Note\\"+i+".tmp", (PercorsoEXE+"Note\\"+(i+1))+".tmp");
-                File.Move(PercorsoEXE+"Note\\"+i+"_thumb.tmp", (PercorsoEXE+"Note\\"+(i+1))+"_thumb.tmp");
+                File.Move(PercorsoEXE+"Note/"+i+".tmp", (PercorsoEXE+"Note/"+(i+1))+".tmp");
+                File.Move(PercorsoEXE+"Note/"+i+"_thumb.tmp", (PercorsoEXE+"Note/"+(i+1))+"_thumb.tmp");
 
               }
-                File.Move(PercorsoEXE+"Note\\"+numeroPaginaDaSpostarE+"_.tmp", (PercorsoEXE+"Note\\"+PaginaDopo)+".tmp");
-                File.Move(PercorsoEXE+"Note\\"+numeroPaginaDaSpostarE+"_thumb_.tmp", (PercorsoEXE+"Note\\"+PaginaDopo)+"_thumb.tmp");
+                File.Move(PercorsoEXE+"Note/"+numeroPaginaDaSpostarE+"_.tmp", (PercorsoEXE+"Note/"+PaginaDopo)+".tmp");
+                File.Move(PercorsoEXE+"Note/"+numeroPaginaDaSpostarE+"_thumb_.tmp", (PercorsoEXE+"Note/"+PaginaDopo)+"_thumb.tmp");
             
             DisegnaGriglia();
 
           }
           else if(PaginaDopo > numeroPaginaDaSpostarE)
           {
-                File.Move(PercorsoEXE+"Note\\"+numeroPaginaDaSpostarE+".tmp", (PercorsoEXE+"Note\\"+numeroPaginaDaSpostarE)+"_.tmp");
-                File.Move(PercorsoEXE+"Note\\"+numeroPaginaDaSpostarE+"_thumb.tmp", (PercorsoEXE+"Note\\"+numeroPaginaDaSpostarE)+"_thumb_.tmp");
+                File.Move(PercorsoEXE+"Note/"+numeroPaginaDaSpostarE+".tmp", (PercorsoEXE+"Note/"+numeroPaginaDaSpostarE)+"_.tmp");
+                File.Move(PercorsoEXE+"Note/"+numeroPaginaDaSpostarE+"_thumb.tmp", (PercorsoEXE+"Note/"+numeroPaginaDaSpostarE)+"_thumb_.tmp");
                 
                 // A drop past the last page is clamped to the last page, so the dragged page ends
                 // up at the end and no missing file is renamed.
@@ -1002,11 +1002,11 @@ namespace MyNote
               // the slot freed just before it.
               for(short i = (short)(numeroPaginaDaSpostarE+1); i <= PaginaDopo; i++)
               {
-                File.Move(PercorsoEXE+"Note\\"+i+".tmp", (PercorsoEXE+"Note\\"+(i-1))+".tmp");
-                File.Move(PercorsoEXE+"Note\\"+i+"_thumb.tmp", (PercorsoEXE+"Note\\"+(i-1))+"_thumb.tmp");
+                File.Move(PercorsoEXE+"Note/"+i+".tmp", (PercorsoEXE+"Note/"+(i-1))+".tmp");
+                File.Move(PercorsoEXE+"Note/"+i+"_thumb.tmp", (PercorsoEXE+"Note/"+(i-1))+"_thumb.tmp");
               }
-                File.Move(PercorsoEXE+"Note\\"+numeroPaginaDaSpostarE+"_.tmp", (PercorsoEXE+"Note\\"+PaginaDopo)+".tmp");
-                File.Move(PercorsoEXE+"Note\\"+numeroPaginaDaSpostarE+"_thumb_.tmp", (PercorsoEXE+"Note\\"+PaginaDopo)+"_thumb.tmp");
+                File.Move(PercorsoEXE+"Note/"+numeroPaginaDaSpostarE+"_.tmp", (PercorsoEXE+"Note/"+PaginaDopo)+".tmp");
+                File.Move(PercorsoEXE+"Note/"+numeroPaginaDaSpostarE+"_thumb_.tmp", (PercorsoEXE+"Note/"+PaginaDopo)+"_thumb.tmp");
 
             DisegnaGriglia();
           }
@@ -1215,7 +1215,7 @@ namespace MyNote
 
             // The thumbnail is opened inside using so the file is not held open. Renames and
             // deletes of the same file may follow.
-            using(Bitmap Thumb = new Bitmap(PercorsoEXE+"Note\\"+(y*3+x+shift)+"_thumb.tmp"))
+            using(Bitmap Thumb = new Bitmap(PercorsoEXE+"Note/"+(y*3+x+shift)+"_thumb.tmp"))
               Grafica.DrawImage(Thumb, xx-1, yy-1);
             
             if(Disegna != 0)
@@ -1276,7 +1276,7 @@ namespace MyNote
           Grafica = null;
         }
 
-        MainPicture.Image = new Bitmap(PercorsoEXE+"Note\\"+NumeroImmagineAttuale+".tmp");
+        MainPicture.Image = new Bitmap(PercorsoEXE+"Note/"+NumeroImmagineAttuale+".tmp");
         Grafica  = Graphics.FromImage(MainPicture.Image);
       }
       GestisciPagine();
@@ -1305,7 +1305,7 @@ namespace MyNote
           Grafica = null;
         }
 
-        MainPicture.Image = new Bitmap(PercorsoEXE+"Note\\"+NumeroImmagineAttuale+".tmp");
+        MainPicture.Image = new Bitmap(PercorsoEXE+"Note/"+NumeroImmagineAttuale+".tmp");
 
         Grafica  = Graphics.FromImage(MainPicture.Image);
 
@@ -1534,7 +1534,7 @@ namespace MyNote
 
       public static Bitmap RidimensionaDaArray(byte[] buff, int width, int height)
       {
-        IImagingFactory imgfactory = (IImagingFactory)Activator.CreateInstance(Type.GetTypeFromCLSID(new Guid("327ABDA8-072B-11D3-9D7B-0000F81EF32E")));
+        IImagingFactory imgfactory = new ImagingFactory();
         IImage CaricaImaggineDaFile;
         IImage Immagine;
         Rectangle recSorg = new Rectangle(0, 0, width, height);
@@ -1549,9 +1549,7 @@ namespace MyNote
           // context.
           imgfactory.CreateImageFromBuffer(buff, buff.Length, BufferDisposalFlag.BufferDisposalFlagGlobalFree, out CaricaImaggineDaFile);
           CaricaImaggineDaFile.GetThumbnail((uint)width, (uint)height, out Immagine);
-          Marshal.ReleaseComObject(CaricaImaggineDaFile);
           Immagine.Draw(HDC, ref recSorg, (IntPtr)0);
-          Marshal.ReleaseComObject(Immagine);        
           // The HDC must be released before the Graphics object is disposed or the bitmap is used.
           graphics.ReleaseHdc(HDC);
           graphics.Dispose();
@@ -1562,7 +1560,7 @@ namespace MyNote
 
       public static Bitmap RidimensionaDaFile(string path, int width, int height)
       {
-        IImagingFactory imgfactory = (IImagingFactory)Activator.CreateInstance(Type.GetTypeFromCLSID(new Guid("327ABDA8-072B-11D3-9D7B-0000F81EF32E")));
+        IImagingFactory imgfactory = new ImagingFactory();
         IImage CaricaImaggineDaFile;
         IImage Immagine;
         Rectangle recSorg = new Rectangle(0, 0, width, height);
@@ -1574,9 +1572,7 @@ namespace MyNote
         {
           imgfactory.CreateImageFromFile(path, out CaricaImaggineDaFile);
           CaricaImaggineDaFile.GetThumbnail((uint)width, (uint)height, out Immagine);
-          Marshal.ReleaseComObject(CaricaImaggineDaFile);
           Immagine.Draw(HDC, ref recSorg, (IntPtr)0);
-          Marshal.ReleaseComObject(Immagine);        
           graphics.ReleaseHdc(HDC);
           graphics.Dispose();
           graphics = null;
@@ -1586,7 +1582,7 @@ namespace MyNote
 
     bool CaricaLeNoteGiaPresenti()
     {
-      DirectoryInfo Cartella = new DirectoryInfo(PercorsoEXE+"Note\\");
+      DirectoryInfo Cartella = new DirectoryInfo(PercorsoEXE+"Note/");
       FileInfo[] Files = Cartella.GetFiles("*.tmp");
 
       if(Files.Length > 0)
@@ -1609,10 +1605,10 @@ namespace MyNote
       Graphics thumbnailGraph  = Graphics.FromImage(Immagine);
 
       thumbnailGraph.DrawImage(RidimensionaDaArray(DaImmagineAdArray(Resources.BordoConOmbra), Larghezza, Altezza), 0, 0);
-      thumbnailGraph.DrawImage(RidimensionaDaFile(PercorsoEXE + "Note\\" + NumeroImmagineAttuale + ".tmp", Larghezza - PixelPerBordox, Altezza - PixelPerBordoy), 1, 1);
+      thumbnailGraph.DrawImage(RidimensionaDaFile(PercorsoEXE + "Note/" + NumeroImmagineAttuale + ".tmp", Larghezza - PixelPerBordox, Altezza - PixelPerBordoy), 1, 1);
 
       thumbnailGraph.Dispose();
-      Immagine.Save(PercorsoEXE+"Note\\"+NumeroImmagineAttuale+"_thumb.tmp", System.Drawing.Imaging.ImageFormat.Png);   
+      Immagine.Save(PercorsoEXE+"Note/"+NumeroImmagineAttuale+"_thumb.tmp", System.Drawing.Imaging.ImageFormat.Png);   
       Immagine.Dispose();
 
       thumbnailGraph = null;
@@ -1622,18 +1618,18 @@ namespace MyNote
 
     void Elimina(short PaginaCorrente)
     {
-      File.Delete(PercorsoEXE+"Note\\"+(PaginaCorrente)+".tmp");
+      File.Delete(PercorsoEXE+"Note/"+(PaginaCorrente)+".tmp");
       // The page files above the deleted one each move down by one to close the gap. Walking
       // upward keeps every target free. The same is then done for the thumbnails.
       for(byte i = (byte)(PaginaCorrente+1); i < PagineTotali; i++)
         {
-        File.Move(PercorsoEXE+"Note\\"+(i)+".tmp", PercorsoEXE+"Note\\"+(i-1)+".tmp");
+        File.Move(PercorsoEXE+"Note/"+(i)+".tmp", PercorsoEXE+"Note/"+(i-1)+".tmp");
         }
 
-      File.Delete(PercorsoEXE+"Note\\"+(PaginaCorrente)+"_thumb.tmp");
+      File.Delete(PercorsoEXE+"Note/"+(PaginaCorrente)+"_thumb.tmp");
       for(byte i = (byte)(PaginaCorrente+1); i < PagineTotali; i++)
         {
-        File.Move(PercorsoEXE+"Note\\"+(i)+"_thumb.tmp", PercorsoEXE+"Note\\"+(i-1)+"_thumb.tmp");
+        File.Move(PercorsoEXE+"Note/"+(i)+"_thumb.tmp", PercorsoEXE+"Note/"+(i-1)+"_thumb.tmp");
         }
       // The count drops only after both loops, which use the old total as their upper bound.
       PagineTotali--;
@@ -1650,7 +1646,7 @@ namespace MyNote
           immagineDaSpostare.Dispose();
           immagineDaSpostare = null;
         }
-        immagineDaSpostare = new Bitmap(PercorsoEXE + "Note\\" + numeroPaginaDaSpostarE + "_thumb.tmp");
+        immagineDaSpostare = new Bitmap(PercorsoEXE + "Note/" + numeroPaginaDaSpostarE + "_thumb.tmp");
         TimerPerSpostamentoPagine.Enabled = false;
         MainPicture.Invalidate();
     }
@@ -1670,8 +1666,8 @@ namespace MyNote
 
         // A JPEG copy is written under the page's 1-based number and handed to beam.exe. The copy
         // is deleted only after the process exits, because the handler reads it until then.
-        string Score = PercorsoEXE + "Note\\Note " + (file + 1) + ".jpg";
-        using(Bitmap _Immagine = new Bitmap(PercorsoEXE + "Note\\" + file + ".tmp"))
+        string Score = PercorsoEXE + "Note/Note " + (file + 1) + ".jpg";
+        using(Bitmap _Immagine = new Bitmap(PercorsoEXE + "Note/" + file + ".tmp"))
           _Immagine.Save(Score, System.Drawing.Imaging.ImageFormat.Jpeg);
 
         Process _Beam = Process.Start("\\windows\\beam.exe", Score);
