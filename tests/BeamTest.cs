@@ -1,0 +1,31 @@
+using System.Drawing;
+using System.IO;
+using Xunit;
+
+namespace MyNote.Tests
+{
+  public class BeamTest
+  {
+    // J14: in beam mode a tap on page 1's thumbnail hands "Note 1.jpg" to beam.exe, and MyNote's
+    // own copy is deleted once beam.exe exits.
+    [Fact]
+    public void LaPaginaVieneInviataComeJpeg()
+    {
+      string inviata = "/windows/Beamed/Note 1.jpg";
+      File.Delete(inviata);
+      using(Form1 f = Blocco.NuovoForm())
+      {
+        Blocco.Tocca(f, "TopBar_MouseDown", 10, 10);
+        Blocco.Tocca(f, "TopBar_Option_MouseDown", 40, 10);
+        Blocco.Tocca(f, "BottomBar_MouseDown", 180, 10);
+        Blocco.Tocca(f, "MainPicture_MouseDown", 40, 40);
+        Blocco.Tocca(f, "MainPicture_MouseUp", 40, 40);
+      }
+      Assert.False(File.Exists(Path.Combine(Blocco.Note, "Note 1.jpg")));
+      byte[] jpeg = File.ReadAllBytes(inviata);
+      Assert.Equal(new byte[] { 0xFF, 0xD8 }, new[] { jpeg[0], jpeg[1] });
+      using(Bitmap pagina = new Bitmap(inviata))
+        Assert.Equal(new Size(240, 255), pagina.Size);
+    }
+  }
+}
