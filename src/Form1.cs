@@ -103,7 +103,7 @@ namespace MyNote
       Centra.LineAlignment  = StringAlignment.Center;
       
       // 192 dpi is double the designed 96 dpi. At 96 dpi the border offsets and button size are
-      // halved, and the page margins count only twice instead of four times.
+      // halved.
       if(base.CurrentAutoScaleDimensions.Width == 192f)
       {
          // Three thumbnails per row. For example, a 480 px wide picture gives (480 - 60)/3 = 140
@@ -113,8 +113,8 @@ namespace MyNote
       }
       else 
       {
-       Larghezza = (MainPicture.Width-Margine*2)/3;                                                             //Calcolo la larghezza delle pagine in modo che ci sia lo stesso spazio tra i bordi in entrambi sensi       
-       Altezza = (MainPicture.Height-Margine*2)/3;                                                              //Calcolo l'altezza delle pagine in modo che ci sia lo stesso spazio tra i bordi in entrambi sensi
+       Larghezza = (MainPicture.Width-Margine*4)/3;                                                             //Calcolo la larghezza delle pagine in modo che ci sia lo stesso spazio tra i bordi in entrambi sensi       
+       Altezza = (MainPicture.Height-Margine*4)/3;                                                              //Calcolo l'altezza delle pagine in modo che ci sia lo stesso spazio tra i bordi in entrambi sensi
        PixelPerBordox /= 2;
        PixelPerBordoy /= 2;
        DimensionePulsanti /= 2;
@@ -551,6 +551,7 @@ namespace MyNote
 
     void BottomBar_Option_MouseMove(object sender, MouseEventArgs e)
     {
+      if(e.Button == MouseButtons.None) return;                                                           //With a mouse, a move acts only while a button is down
       if(OpzioniDimensioneInVista)
       {
           PosizioneSlider = (short)(e.X - (ImmagineSlider.Width / 2));
@@ -763,6 +764,7 @@ namespace MyNote
 
     void NuovaPagina()
     {
+      SalvaImmagineTemporanea();
       Disegna = 0;
       NumeroImmagineAttuale = (short)(PagineTotali-1);
       MostraGriglia(false);
@@ -781,10 +783,8 @@ namespace MyNote
       {
        pox = (short)e.X;
        poy = (short)e.Y;
-       // Only the slot within the current block is stored here. MouseUp adds shift when it opens
-       // the page. The row subtracts MainPicture.Top even though e.Y is already relative to the
-       // picture.
-       numeroPaginaDaSpostarE = PaginaSelezionata((byte)(e.X/(MainPicture.Width/3)),(byte)((e.Y-MainPicture.Top)/(MainPicture.Height/3)));
+       // The page number is the block's shift plus the slot within the block.
+       numeroPaginaDaSpostarE = (byte)(shift + PaginaSelezionata((byte)(e.X/(MainPicture.Width/3)),(byte)(e.Y/(MainPicture.Height/3))));
         // Holding still for the timer interval (200 ms) starts a page drag. Moving more than 15 px
         // in MouseMove cancels it first.
         TimerPerSpostamentoPagine.Enabled = true;
@@ -793,6 +793,7 @@ namespace MyNote
 
     void MainPicture_MouseMove(object sender, MouseEventArgs e)
     {
+      if(e.Button == MouseButtons.None) return;                                                           //With a mouse, a move acts only while a button is down
       if(!GrigliaInVista)                                                                                           //Se non ci sono griglie 
       {
        endX = (short)e.X;                                                                                            //Imposta l'ultimo punto di disegno nella coordinata X del form
@@ -876,7 +877,7 @@ namespace MyNote
           {
             // From here NumeroImmagineAttuale is an absolute page index. It can be past the end
             // when an empty cell is tapped, hence the checks against PagineTotali below.
-            NumeroImmagineAttuale = (short)(shift + PaginaSelezionata((byte)(e.X/(MainPicture.Width/3)),(byte)((e.Y-MainPicture.Top)/(MainPicture.Height/3))));
+            NumeroImmagineAttuale = (short)(shift + PaginaSelezionata((byte)(e.X/(MainPicture.Width/3)),(byte)(e.Y/(MainPicture.Height/3))));
             
             switch(Disegna)
            {
@@ -960,10 +961,9 @@ namespace MyNote
               immagineDaSpostare = null;
           }
             
-          short PaginaDopo = PaginaSelezionata((byte)(e.X/(MainPicture.Width/3)),(byte)((e.Y-MainPicture.Top)/(MainPicture.Height/3)));
+          short PaginaDopo = (short)(shift + PaginaSelezionata((byte)(e.X/(MainPicture.Width/3)),(byte)(e.Y/(MainPicture.Height/3))));
 
-          // PaginaDopo and numeroPaginaDaSpostarE are indexes within the visible block of nine
-          // (0..8), not absolute page numbers. The renames use them without adding shift.
+          // PaginaDopo and numeroPaginaDaSpostarE are page numbers: the block's shift plus the slot.
           if(PaginaDopo < numeroPaginaDaSpostarE)
           {
                 // The dragged page is first renamed with a trailing underscore so its number is

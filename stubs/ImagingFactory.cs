@@ -4,6 +4,7 @@
 // device context. No file is kept open, since the page files are overwritten and renamed later.
 using System;
 using System.Drawing;
+using System.Drawing.Drawing2D;
 using System.IO;
 
 namespace Native
@@ -36,7 +37,11 @@ namespace Native
       {
         Bitmap thumb = new Bitmap((int)thumbWidth, (int)thumbHeight);
         using(Graphics g = Graphics.FromImage(thumb))
+        {
+          // libgdiplus's default filter samples too few pixels: a pen's thin line would vanish.
+          g.InterpolationMode = InterpolationMode.HighQualityBicubic;
           g.DrawImage(bitmap, 0, 0, (int)thumbWidth, (int)thumbHeight);
+        }
         thumbImage = new Immagine(thumb);
       }
 

@@ -15,11 +15,9 @@ namespace MyNote.Tests
       File.Delete(inviata);
       using(Form1 f = Blocco.NuovoForm())
       {
-        Blocco.Tocca(f, "TopBar_MouseDown", 10, 10);
-        Blocco.Tocca(f, "TopBar_Option_MouseDown", 40, 10);
-        Blocco.Tocca(f, "BottomBar_MouseDown", 180, 10);
-        Blocco.Tocca(f, "MainPicture_MouseDown", 40, 40);
-        Blocco.Tocca(f, "MainPicture_MouseUp", 40, 40);
+        Blocco.Opzione(f, 0);
+        Blocco.Pulsante(f, 4);
+        Blocco.TapPagina(f, 40, 40);
       }
       Assert.False(File.Exists(Path.Combine(Blocco.Note, "Note 1.jpg")));
       byte[] jpeg = File.ReadAllBytes(inviata);

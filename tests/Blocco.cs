@@ -1,4 +1,5 @@
 using System;
+using System.Drawing;
 using System.IO;
 using System.Reflection;
 using System.Windows.Forms;
@@ -41,10 +42,52 @@ namespace MyNote.Tests
       typeof(Form1).GetMethod(nome, Privati).Invoke(f, argomenti);
     }
 
-    // A mouse event with the left button down, at a point in the control's own pixels.
-    public static void Tocca(Form1 f, string gestore, int x, int y)
+    // A mouse event, with the left button down unless told otherwise, at a point in the control's
+    // own pixels.
+    public static void Tocca(Form1 f, string gestore, int x, int y, MouseButtons tasto = MouseButtons.Left)
     {
-      Chiama(f, gestore, null, new MouseEventArgs(MouseButtons.Left, 1, x, y, 0));
+      Chiama(f, gestore, null, new MouseEventArgs(tasto, 1, x, y, 0));
     }
+
+    // A tap on a grid cell or on the page: down and up at the same point.
+    public static void TapPagina(Form1 f, int x, int y)
+    {
+      Tocca(f, "MainPicture_MouseDown", x, y);
+      Tocca(f, "MainPicture_MouseUp", x, y);
+    }
+
+    // A press at one point, a drag and a release at another, as one stroke on the page.
+    public static void Tratto(Form1 f, int x1, int y1, int x2, int y2)
+    {
+      Tocca(f, "MainPicture_MouseDown", x1, y1);
+      Tocca(f, "MainPicture_MouseMove", x2, y2);
+      Tocca(f, "MainPicture_MouseUp", x2, y2);
+    }
+
+    // Bottom bar button 0 to 5.
+    public static void Pulsante(Form1 f, int indice)
+    {
+      Tocca(f, "BottomBar_MouseDown", indice * 40 + 20, 17);
+    }
+
+    // The option strip's cell 0 (grid), 1 (new page) or 2 (About).
+    public static void Opzione(Form1 f, int cella)
+    {
+      Tocca(f, "TopBar_MouseDown", 10, 10);
+      Tocca(f, "TopBar_Option_MouseDown", cella * 80 + 40, 17);
+    }
+
+    public static Color Pixel(Form1 f, int x, int y)
+    {
+      return ((Bitmap)Campo<PictureBox>(f, "MainPicture").Image).GetPixel(x, y);
+    }
+
+    public static Color PixelDelFile(string nome, int x, int y)
+    {
+      using(Bitmap pagina = new Bitmap(Path.Combine(Note, nome)))
+        return pagina.GetPixel(x, y);
+    }
+
+    public static readonly Color Sfondo = Color.FromArgb(255, 230, 173);
   }
 }
