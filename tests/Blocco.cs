@@ -26,10 +26,13 @@ namespace MyNote.Tests
       File.Delete(Path.Combine(Cartella, "settings.dat"));
     }
 
+    // Shown as Application.Run shows it, so that its controls' Visible tells what is on screen.
     public static Form1 NuovoForm()
     {
       Svuota();
-      return new Form1();
+      Form1 f = new Form1();
+      f.Show();
+      return f;
     }
 
     public static T Campo<T>(Form1 f, string nome)
@@ -64,6 +67,15 @@ namespace MyNote.Tests
       Tocca(f, "MainPicture_MouseUp", x2, y2);
     }
 
+    // A thumbnail of the first row held until the timer fires, dragged and dropped.
+    public static void Trascina(Form1 f, int daX, int aX)
+    {
+      Tocca(f, "MainPicture_MouseDown", daX, 45);
+      Chiama(f, "TimerPerSpostamentoPagine_Tick", null, EventArgs.Empty);
+      Tocca(f, "MainPicture_MouseMove", aX, 45);
+      Tocca(f, "MainPicture_MouseUp", aX, 45);
+    }
+
     // Bottom bar button 0 to 5.
     public static void Pulsante(Form1 f, int indice)
     {
@@ -77,15 +89,25 @@ namespace MyNote.Tests
       Tocca(f, "TopBar_Option_MouseDown", cella * 80 + 40, 17);
     }
 
+    // A new start with this many pages, the grid shown.
+    public static Form1 GrigliaDiPagine(int pagine)
+    {
+      Form1 f = NuovoForm();
+      for(int i = 1; i < pagine; i++) Pulsante(f, 5);
+      Opzione(f, 0);
+      return f;
+    }
+
+    // Whether a saved page holds the black stroke the tests draw across y = 100.
+    public static bool Segnata(string pagina)
+    {
+      using(Bitmap immagine = new Bitmap(Path.Combine(Note, pagina)))
+        return immagine.GetPixel(120, 100).ToArgb() == Color.Black.ToArgb();
+    }
+
     public static Color Pixel(Form1 f, int x, int y)
     {
       return ((Bitmap)Campo<PictureBox>(f, "MainPicture").Image).GetPixel(x, y);
-    }
-
-    public static Color PixelDelFile(string nome, int x, int y)
-    {
-      using(Bitmap pagina = new Bitmap(Path.Combine(Note, nome)))
-        return pagina.GetPixel(x, y);
     }
 
     public static readonly Color Sfondo = Color.FromArgb(255, 230, 173);

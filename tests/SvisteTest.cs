@@ -38,8 +38,8 @@ namespace MyNote.Tests
         Blocco.Opzione(f, 1);
         Assert.Equal("4/4", Blocco.Campo<string>(f, "StatoPagine"));
       }
-      Assert.Equal(Color.Black.ToArgb(), Blocco.PixelDelFile("0.tmp", 120, 100).ToArgb());
-      Assert.Equal(Blocco.Sfondo.ToArgb(), Blocco.PixelDelFile("2.tmp", 120, 100).ToArgb());
+      Assert.True(Blocco.Segnata("0.tmp"));
+      Assert.False(Blocco.Segnata("2.tmp"));
     }
 
     // J10, J13: thumbnails and their buttons lie inside the picture, and a tap on the upper part
@@ -47,10 +47,8 @@ namespace MyNote.Tests
     [Fact]
     public void LaGrigliaStaNellImmagineEITapColgonoLaPagina()
     {
-      using(Form1 f = Blocco.NuovoForm())
+      using(Form1 f = Blocco.GrigliaDiPagine(9))
       {
-        for(int i = 0; i < 8; i++) Blocco.Pulsante(f, 5);
-        Blocco.Opzione(f, 0);
         Blocco.Pulsante(f, 3);
         // Last thumbnail: 165-225 by 175-240, its delete button (200-224 by 215-239) in the corner,
         // then the margin.
@@ -77,13 +75,10 @@ namespace MyNote.Tests
         Blocco.Pulsante(f, 5);
         Assert.Equal("2/2", Blocco.Campo<string>(f, "StatoPagine"));
 
-        Blocco.Tocca(f, "MainPicture_MouseDown", 45, 45);
-        Blocco.Chiama(f, "TimerPerSpostamentoPagine_Tick", null, System.EventArgs.Empty);
-        Blocco.Tocca(f, "MainPicture_MouseMove", 195, 45);
-        Blocco.Tocca(f, "MainPicture_MouseUp", 195, 45);
+        Blocco.Trascina(f, 45, 195);
       }
-      Assert.Equal(Color.Black.ToArgb(), Blocco.PixelDelFile("11.tmp", 120, 100).ToArgb());
-      Assert.Equal(Blocco.Sfondo.ToArgb(), Blocco.PixelDelFile("9.tmp", 120, 100).ToArgb());
+      Assert.True(Blocco.Segnata("11.tmp"));
+      Assert.False(Blocco.Segnata("9.tmp"));
       Assert.Equal(12, Directory.GetFiles(Blocco.Note, "*_thumb.tmp").Length);
     }
   }
