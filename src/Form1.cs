@@ -495,6 +495,7 @@ namespace MyNote
 
     void AggiornaPenna()
     {
+      if(Penna != null) Penna.Dispose();
       Penna = new Pen(PennaColore.Color, PennaDimensione);
     }
 
@@ -583,7 +584,7 @@ namespace MyNote
         {
           // The colour strip has seven cells, matching the seven cases 0..6 in
           // ImpostaColoreSelezionato.
-          ColoreSelezionato = (byte)(e.X / (BottomBar_Option.Width / 7));
+          ColoreSelezionato = (byte)(e.X * 7 / BottomBar_Option.Width);
           ImpostaColoreSelezionato();
           NascondiBottomBar_Option();
         }
@@ -785,9 +786,9 @@ namespace MyNote
        poy = (short)e.Y;
        // The page number is the block's shift plus the slot within the block.
        numeroPaginaDaSpostarE = (byte)(shift + PaginaSelezionata((byte)(e.X/(MainPicture.Width/3)),(byte)(e.Y/(MainPicture.Height/3))));
-        // Holding still for the timer interval (200 ms) starts a page drag. Moving more than 15 px
-        // in MouseMove cancels it first.
-        TimerPerSpostamentoPagine.Enabled = true;
+        // Holding still on a page for the timer interval (200 ms) starts a page drag. Moving more
+        // than 15 px in MouseMove cancels it first. An empty slot has no page to drag.
+        TimerPerSpostamentoPagine.Enabled = numeroPaginaDaSpostarE < PagineTotali;
       }
     }
 
@@ -804,9 +805,10 @@ namespace MyNote
        {
         // The eraser paints in the background colour with a 20 px stroke. The disc fills the
         // rounded end, and MainPicture_Paint draws the matching 20 px outline.
-        System.Drawing.Pen PennaGomma = new System.Drawing.Pen(ColoreSfondo, 20);
-        Grafica.DrawLine(PennaGomma, endX, endY, startX, startY);
-        Grafica.FillEllipse(new SolidBrush(ColoreSfondo), endX-10, endY-10, 20, 20);
+        using(System.Drawing.Pen PennaGomma = new System.Drawing.Pen(ColoreSfondo, 20))
+          Grafica.DrawLine(PennaGomma, endX, endY, startX, startY);
+        using(SolidBrush PennelloGomma = new SolidBrush(ColoreSfondo))
+          Grafica.FillEllipse(PennelloGomma, endX-10, endY-10, 20, 20);
        }
        else if(PennaDimensione >= 5)                                                                                  //Se la matita ha una grandezza sufficiente allora disegna con la stessa penna + circonferenza                                      
        {
@@ -871,9 +873,8 @@ namespace MyNote
         if(!PaginaDaSpostare)
         {
 
-          // With ||, the tap is accepted when either axis moved less than 15 px, so a purely
-          // horizontal or vertical swipe still counts as a tap.
-          if(Math.Abs(pox-e.X) < 15 || Math.Abs(poy-e.Y) < 15)
+          // The tap is accepted when both axes moved less than 15 px, so a swipe is no tap.
+          if(Math.Abs(pox-e.X) < 15 && Math.Abs(poy-e.Y) < 15)
           {
             // From here NumeroImmagineAttuale is an absolute page index. It can be past the end
             // when an empty cell is tapped, hence the checks against PagineTotali below.
@@ -925,7 +926,8 @@ namespace MyNote
              break;
 
             case 3:
-              InviaFile(NumeroImmagineAttuale);
+              if(NumeroImmagineAttuale < PagineTotali)
+                InviaFile(NumeroImmagineAttuale);
               break;
 
             default:
@@ -1153,6 +1155,8 @@ namespace MyNote
         MainPicture.Image.Dispose();
         MainPicture.Image = null;
       }
+      if(Grafica != null)
+        Grafica.Dispose();
 
       MainPicture.Image = Resources.SfondoSughero;
       Grafica = Graphics.FromImage(this.MainPicture.Image);
@@ -1227,6 +1231,8 @@ namespace MyNote
           }
         }
       }
+      if(Puls != null)
+        Puls.Dispose();
     }
 
     void PaginaSuccessiva()
@@ -1547,7 +1553,7 @@ namespace MyNote
           // Loads the encoded image through the COM imaging factory and asks it for a thumbnail of
           // the target size. The thumbnail is drawn into a new GDI+ bitmap through its device
           // context.
-          imgfactory.CreateImageFromBuffer(buff, buff.Length, BufferDisposalFlag.BufferDisposalFlagGlobalFree, out CaricaImaggineDaFile);
+          imgfactory.CreateImageFromBuffer(buff, buff.Length, BufferDisposalFlag.BufferDisposalFlagNone, out CaricaImaggineDaFile);
           CaricaImaggineDaFile.GetThumbnail((uint)width, (uint)height, out Immagine);
           Immagine.Draw(HDC, ref recSorg, (IntPtr)0);
           // The HDC must be released before the Graphics object is disposed or the bitmap is used.
@@ -1604,8 +1610,10 @@ namespace MyNote
       Bitmap Immagine = new Bitmap(Larghezza, Altezza);
       Graphics thumbnailGraph  = Graphics.FromImage(Immagine);
 
-      thumbnailGraph.DrawImage(RidimensionaDaArray(DaImmagineAdArray(Resources.BordoConOmbra), Larghezza, Altezza), 0, 0);
-      thumbnailGraph.DrawImage(RidimensionaDaFile(PercorsoEXE + "Note/" + NumeroImmagineAttuale + ".tmp", Larghezza - PixelPerBordox, Altezza - PixelPerBordoy), 1, 1);
+      using(Bitmap Bordo = RidimensionaDaArray(DaImmagineAdArray(Resources.BordoConOmbra), Larghezza, Altezza))
+        thumbnailGraph.DrawImage(Bordo, 0, 0);
+      using(Bitmap Pagina = RidimensionaDaFile(PercorsoEXE + "Note/" + NumeroImmagineAttuale + ".tmp", Larghezza - PixelPerBordox, Altezza - PixelPerBordoy))
+        thumbnailGraph.DrawImage(Pagina, 1, 1);
 
       thumbnailGraph.Dispose();
       Immagine.Save(PercorsoEXE+"Note/"+NumeroImmagineAttuale+"_thumb.tmp", System.Drawing.Imaging.ImageFormat.Png);   
@@ -1702,9 +1710,9 @@ namespace MyNote
               e.Graphics.DrawImage(bb, new Rectangle(0, 0, SezioniPulsanti, BottomBar.Height), new Rectangle(0, 0, SezioniPulsanti, BottomBar.Height), GraphicsUnit.Pixel);
             }
             // The right-arrow button is shaded with the bb overlay when no further block follows.
-            // With 18 pages and shift 9, 18/9 = 2 is greater than 1, so it stays active. This test
-            // is not the same as the rounded-up block count used in GestisciPagine.
-            if(!(PagineTotali/9 > shift/9))
+            // The last block is (PagineTotali-1)/9: with 18 pages and shift 9, 17/9 = 1 is not
+            // greater than 1, so it is shaded.
+            if(!((PagineTotali-1)/9 > shift/9))
             {
               e.Graphics.DrawImage(bb, new Rectangle(SezioniPulsanti*5, 0, SezioniPulsanti, BottomBar.Height), new Rectangle(SezioniPulsanti*5, 0, SezioniPulsanti, BottomBar.Height), GraphicsUnit.Pixel);
             }

@@ -7,7 +7,7 @@ namespace Native
 
   public enum BufferDisposalFlag
   {
-    BufferDisposalFlagGlobalFree
+    BufferDisposalFlagNone
   }
 
   public interface IImagingFactory

@@ -8,7 +8,7 @@ namespace MyNote
         /// <summary>
         /// The main entry point for the application.
         /// </summary>
-        [MTAThread]
+        [STAThread]
         static void Main()
         {
             // Blocks running the message loop until Form1 closes, then Main returns.

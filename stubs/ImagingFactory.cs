@@ -21,7 +21,7 @@ namespace Native
     public void CreateImageFromFile(string filename, out IImage image)
     {
       byte[] buffer = File.ReadAllBytes(filename);
-      CreateImageFromBuffer(buffer, buffer.Length, BufferDisposalFlag.BufferDisposalFlagGlobalFree, out image);
+      CreateImageFromBuffer(buffer, buffer.Length, BufferDisposalFlag.BufferDisposalFlagNone, out image);
     }
 
     class Immagine : IImage

@@ -7,7 +7,7 @@ namespace MyNote.Tests
   public class BeamTest
   {
     // J14: in beam mode a tap on page 1's thumbnail hands "Note 1.jpg" to beam.exe, and MyNote's
-    // own copy is deleted once beam.exe exits.
+    // own copy is deleted once beam.exe exits. A tap on an empty slot does nothing.
     [Fact]
     public void LaPaginaVieneInviataComeJpeg()
     {
@@ -18,6 +18,8 @@ namespace MyNote.Tests
         Blocco.Opzione(f, 0);
         Blocco.Pulsante(f, 4);
         Blocco.TapPagina(f, 40, 40);
+        // An empty slot has no page to send.
+        Blocco.TapPagina(f, 120, 40);
       }
       Assert.False(File.Exists(Path.Combine(Blocco.Note, "Note 1.jpg")));
       byte[] jpeg = File.ReadAllBytes(inviata);

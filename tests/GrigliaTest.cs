@@ -81,6 +81,9 @@ namespace MyNote.Tests
         Assert.True(Blocco.Segnata("1.tmp"));
         Assert.False(Blocco.Segnata("2.tmp"));
         Assert.Equal(6, Directory.GetFiles(Blocco.Note).Length);
+        // A press on an empty slot starts no drag, as there is no page to carry.
+        Blocco.Tocca(f, "MainPicture_MouseDown", 45, 130);
+        Assert.False(Blocco.Campo<System.Windows.Forms.Timer>(f, "TimerPerSpostamentoPagine").Enabled);
       }
     }
 

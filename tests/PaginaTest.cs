@@ -84,6 +84,11 @@ namespace MyNote.Tests
         Assert.False(Blocco.Campo<PictureBox>(f, "BottomBar_Option").Visible);
         Blocco.Tratto(f, 20, 100, 220, 100);
         Assert.Equal(Color.Red.ToArgb(), Blocco.Pixel(f, 120, 100).ToArgb());
+        // The strip's last pixel is still in its seventh cell.
+        Blocco.Pulsante(f, 3);
+        Blocco.Tocca(f, "BottomBar_Option_MouseDown", 239, 17);
+        Blocco.Tratto(f, 20, 120, 220, 120);
+        Assert.Equal(Color.Indigo.ToArgb(), Blocco.Pixel(f, 120, 120).ToArgb());
       }
     }
 
