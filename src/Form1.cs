@@ -43,7 +43,7 @@ namespace MyNote
     private SolidBrush PennaColore;
     private Pen Penna;
     private Bitmap immagineDaSpostare;
-    private byte numeroPaginaDaSpostarE;
+    private byte numeroPaginaDaSpostare;
     private short PosizioneSlider;
     private short startX;
     private short startY;
@@ -61,7 +61,7 @@ namespace MyNote
     private IContainer components = null;
 
     private bool gomma = false;
-    private Bitmap bb = Resources.BordoConOmbra2;
+    private Bitmap ombraPulsanti = Resources.BordoConOmbra2;
     private Bitmap barStyle = Resources.BarStyle;
     private Bitmap barColor = Resources.BarColor;
 
@@ -76,7 +76,7 @@ namespace MyNote
     Color ColoreSfondo = Color.FromArgb(255, 230, 173);
     StringFormat Centra = new StringFormat();
     Font FontScritta = new Font("Tahoma", 10f, FontStyle.Regular);
-    SolidBrush PennalloScrittaSlider = new SolidBrush(Color.White);
+    SolidBrush PennelloScrittaSlider = new SolidBrush(Color.White);
 
 
     byte PennaDimensione = 1;
@@ -546,7 +546,7 @@ namespace MyNote
       if(OpzioniDimensioneInVista)
       {
           e.Graphics.DrawImage(ImmagineSlider, PosizioneSlider, 0);
-          e.Graphics.DrawString(PennaDimensione.ToString(), FontScritta, PennalloScrittaSlider, new RectangleF(PosizioneSlider, 0, ImmagineSlider.Width, ImmagineSlider.Height), Centra);
+          e.Graphics.DrawString(PennaDimensione.ToString(), FontScritta, PennelloScrittaSlider, new RectangleF(PosizioneSlider, 0, ImmagineSlider.Width, ImmagineSlider.Height), Centra);
       }
     }
 
@@ -785,10 +785,10 @@ namespace MyNote
        pox = (short)e.X;
        poy = (short)e.Y;
        // The page number is the block's shift plus the slot within the block.
-       numeroPaginaDaSpostarE = (byte)(shift + PaginaSelezionata((byte)(e.X/(MainPicture.Width/3)),(byte)(e.Y/(MainPicture.Height/3))));
+       numeroPaginaDaSpostare = (byte)(shift + PaginaSelezionata((byte)(e.X/(MainPicture.Width/3)),(byte)(e.Y/(MainPicture.Height/3))));
         // Holding still on a page for the timer interval (200 ms) starts a page drag. Moving more
         // than 15 px in MouseMove cancels it first. An empty slot has no page to drag.
-        TimerPerSpostamentoPagine.Enabled = numeroPaginaDaSpostarE < PagineTotali;
+        TimerPerSpostamentoPagine.Enabled = numeroPaginaDaSpostare < PagineTotali;
       }
     }
 
@@ -965,35 +965,35 @@ namespace MyNote
             
           short PaginaDopo = (short)(shift + PaginaSelezionata((byte)(e.X/(MainPicture.Width/3)),(byte)(e.Y/(MainPicture.Height/3))));
 
-          // PaginaDopo and numeroPaginaDaSpostarE are page numbers: the block's shift plus the slot.
-          if(PaginaDopo < numeroPaginaDaSpostarE)
+          // PaginaDopo and numeroPaginaDaSpostare are page numbers: the block's shift plus the slot.
+          if(PaginaDopo < numeroPaginaDaSpostare)
           {
                 // The dragged page is first renamed with a trailing underscore so its number is
                 // free while the pages in between shift up by one. It then takes the target slot.
                 // Without this step the first move in the loop would collide with the file still
                 // holding that name.
-                File.Move(PercorsoEXE+"Note/"+numeroPaginaDaSpostarE+".tmp", (PercorsoEXE+"Note/"+numeroPaginaDaSpostarE)+"_.tmp");
-                File.Move(PercorsoEXE+"Note/"+numeroPaginaDaSpostarE+"_thumb.tmp", (PercorsoEXE+"Note/"+numeroPaginaDaSpostarE)+"_thumb_.tmp");
+                File.Move(PercorsoEXE+"Note/"+numeroPaginaDaSpostare+".tmp", (PercorsoEXE+"Note/"+numeroPaginaDaSpostare)+"_.tmp");
+                File.Move(PercorsoEXE+"Note/"+numeroPaginaDaSpostare+"_thumb.tmp", (PercorsoEXE+"Note/"+numeroPaginaDaSpostare)+"_thumb_.tmp");
 
               // The loop walks downward from the page just before the dragged one, so every rename
               // goes into a number that is already empty. Walking upward would overwrite the next
               // page.
-              for(short i = (byte)(numeroPaginaDaSpostarE-1); i >= PaginaDopo; i--)
+              for(short i = (byte)(numeroPaginaDaSpostare-1); i >= PaginaDopo; i--)
               {
                 File.Move(PercorsoEXE+"Note/"+i+".tmp", (PercorsoEXE+"Note/"+(i+1))+".tmp");
                 File.Move(PercorsoEXE+"Note/"+i+"_thumb.tmp", (PercorsoEXE+"Note/"+(i+1))+"_thumb.tmp");
 
               }
-                File.Move(PercorsoEXE+"Note/"+numeroPaginaDaSpostarE+"_.tmp", (PercorsoEXE+"Note/"+PaginaDopo)+".tmp");
-                File.Move(PercorsoEXE+"Note/"+numeroPaginaDaSpostarE+"_thumb_.tmp", (PercorsoEXE+"Note/"+PaginaDopo)+"_thumb.tmp");
+                File.Move(PercorsoEXE+"Note/"+numeroPaginaDaSpostare+"_.tmp", (PercorsoEXE+"Note/"+PaginaDopo)+".tmp");
+                File.Move(PercorsoEXE+"Note/"+numeroPaginaDaSpostare+"_thumb_.tmp", (PercorsoEXE+"Note/"+PaginaDopo)+"_thumb.tmp");
             
             DisegnaGriglia();
 
           }
-          else if(PaginaDopo > numeroPaginaDaSpostarE)
+          else if(PaginaDopo > numeroPaginaDaSpostare)
           {
-                File.Move(PercorsoEXE+"Note/"+numeroPaginaDaSpostarE+".tmp", (PercorsoEXE+"Note/"+numeroPaginaDaSpostarE)+"_.tmp");
-                File.Move(PercorsoEXE+"Note/"+numeroPaginaDaSpostarE+"_thumb.tmp", (PercorsoEXE+"Note/"+numeroPaginaDaSpostarE)+"_thumb_.tmp");
+                File.Move(PercorsoEXE+"Note/"+numeroPaginaDaSpostare+".tmp", (PercorsoEXE+"Note/"+numeroPaginaDaSpostare)+"_.tmp");
+                File.Move(PercorsoEXE+"Note/"+numeroPaginaDaSpostare+"_thumb.tmp", (PercorsoEXE+"Note/"+numeroPaginaDaSpostare)+"_thumb_.tmp");
                 
                 // A drop past the last page is clamped to the last page, so the dragged page ends
                 // up at the end and no missing file is renamed.
@@ -1002,13 +1002,13 @@ namespace MyNote
 
               // Here the loop walks upward because the pages shift down by one, and each one fills
               // the slot freed just before it.
-              for(short i = (short)(numeroPaginaDaSpostarE+1); i <= PaginaDopo; i++)
+              for(short i = (short)(numeroPaginaDaSpostare+1); i <= PaginaDopo; i++)
               {
                 File.Move(PercorsoEXE+"Note/"+i+".tmp", (PercorsoEXE+"Note/"+(i-1))+".tmp");
                 File.Move(PercorsoEXE+"Note/"+i+"_thumb.tmp", (PercorsoEXE+"Note/"+(i-1))+"_thumb.tmp");
               }
-                File.Move(PercorsoEXE+"Note/"+numeroPaginaDaSpostarE+"_.tmp", (PercorsoEXE+"Note/"+PaginaDopo)+".tmp");
-                File.Move(PercorsoEXE+"Note/"+numeroPaginaDaSpostarE+"_thumb_.tmp", (PercorsoEXE+"Note/"+PaginaDopo)+"_thumb.tmp");
+                File.Move(PercorsoEXE+"Note/"+numeroPaginaDaSpostare+"_.tmp", (PercorsoEXE+"Note/"+PaginaDopo)+".tmp");
+                File.Move(PercorsoEXE+"Note/"+numeroPaginaDaSpostare+"_thumb_.tmp", (PercorsoEXE+"Note/"+PaginaDopo)+"_thumb.tmp");
 
             DisegnaGriglia();
           }
@@ -1541,7 +1541,7 @@ namespace MyNote
       public static Bitmap RidimensionaDaArray(byte[] buff, int width, int height)
       {
         IImagingFactory imgfactory = new ImagingFactory();
-        IImage CaricaImaggineDaFile;
+        IImage ImmagineCaricata;
         IImage Immagine;
         Rectangle recSorg = new Rectangle(0, 0, width, height);
         Bitmap bitmap = new Bitmap(width, height);
@@ -1553,8 +1553,8 @@ namespace MyNote
           // Loads the encoded image through the COM imaging factory and asks it for a thumbnail of
           // the target size. The thumbnail is drawn into a new GDI+ bitmap through its device
           // context.
-          imgfactory.CreateImageFromBuffer(buff, buff.Length, BufferDisposalFlag.BufferDisposalFlagNone, out CaricaImaggineDaFile);
-          CaricaImaggineDaFile.GetThumbnail((uint)width, (uint)height, out Immagine);
+          imgfactory.CreateImageFromBuffer(buff, buff.Length, BufferDisposalFlag.BufferDisposalFlagNone, out ImmagineCaricata);
+          ImmagineCaricata.GetThumbnail((uint)width, (uint)height, out Immagine);
           Immagine.Draw(HDC, ref recSorg, (IntPtr)0);
           // The HDC must be released before the Graphics object is disposed or the bitmap is used.
           graphics.ReleaseHdc(HDC);
@@ -1567,7 +1567,7 @@ namespace MyNote
       public static Bitmap RidimensionaDaFile(string path, int width, int height)
       {
         IImagingFactory imgfactory = new ImagingFactory();
-        IImage CaricaImaggineDaFile;
+        IImage ImmagineCaricata;
         IImage Immagine;
         Rectangle recSorg = new Rectangle(0, 0, width, height);
         Bitmap bitmap = new Bitmap(width, height);
@@ -1576,8 +1576,8 @@ namespace MyNote
 
         unsafe
         {
-          imgfactory.CreateImageFromFile(path, out CaricaImaggineDaFile);
-          CaricaImaggineDaFile.GetThumbnail((uint)width, (uint)height, out Immagine);
+          imgfactory.CreateImageFromFile(path, out ImmagineCaricata);
+          ImmagineCaricata.GetThumbnail((uint)width, (uint)height, out Immagine);
           Immagine.Draw(HDC, ref recSorg, (IntPtr)0);
           graphics.ReleaseHdc(HDC);
           graphics.Dispose();
@@ -1654,7 +1654,7 @@ namespace MyNote
           immagineDaSpostare.Dispose();
           immagineDaSpostare = null;
         }
-        immagineDaSpostare = new Bitmap(PercorsoEXE + "Note/" + numeroPaginaDaSpostarE + "_thumb.tmp");
+        immagineDaSpostare = new Bitmap(PercorsoEXE + "Note/" + numeroPaginaDaSpostare + "_thumb.tmp");
         TimerPerSpostamentoPagine.Enabled = false;
         MainPicture.Invalidate();
     }
@@ -1674,14 +1674,14 @@ namespace MyNote
 
         // A JPEG copy is written under the page's 1-based number and handed to beam.exe. The copy
         // is deleted only after the process exits, because the handler reads it until then.
-        string Score = PercorsoEXE + "Note/Note " + (file + 1) + ".jpg";
+        string FileDaInviare = PercorsoEXE + "Note/Note " + (file + 1) + ".jpg";
         using(Bitmap _Immagine = new Bitmap(PercorsoEXE + "Note/" + file + ".tmp"))
-          _Immagine.Save(Score, System.Drawing.Imaging.ImageFormat.Jpeg);
+          _Immagine.Save(FileDaInviare, System.Drawing.Imaging.ImageFormat.Jpeg);
 
-        Process _Beam = Process.Start("\\windows\\beam.exe", Score);
+        Process _Beam = Process.Start("\\windows\\beam.exe", FileDaInviare);
 
         _Beam.WaitForExit();
-        File.Delete(Score);
+        File.Delete(FileDaInviare);
         // The form is restored and shown again in case the beam process hid or covered it.
         this.WindowState = FormWindowState.Maximized;
         this.Show();
@@ -1707,14 +1707,14 @@ namespace MyNote
             {
             if(shift == 0)
               {
-              e.Graphics.DrawImage(bb, new Rectangle(0, 0, SezioniPulsanti, BottomBar.Height), new Rectangle(0, 0, SezioniPulsanti, BottomBar.Height), GraphicsUnit.Pixel);
+              e.Graphics.DrawImage(ombraPulsanti, new Rectangle(0, 0, SezioniPulsanti, BottomBar.Height), new Rectangle(0, 0, SezioniPulsanti, BottomBar.Height), GraphicsUnit.Pixel);
             }
-            // The right-arrow button is shaded with the bb overlay when no further block follows.
-            // The last block is (PagineTotali-1)/9: with 18 pages and shift 9, 17/9 = 1 is not
-            // greater than 1, so it is shaded.
+            // The right-arrow button is shaded with the ombraPulsanti overlay when no further block
+            // follows. The last block is (PagineTotali-1)/9: with 18 pages and shift 9, 17/9 = 1 is
+            // not greater than 1, so it is shaded.
             if(!((PagineTotali-1)/9 > shift/9))
             {
-              e.Graphics.DrawImage(bb, new Rectangle(SezioniPulsanti*5, 0, SezioniPulsanti, BottomBar.Height), new Rectangle(SezioniPulsanti*5, 0, SezioniPulsanti, BottomBar.Height), GraphicsUnit.Pixel);
+              e.Graphics.DrawImage(ombraPulsanti, new Rectangle(SezioniPulsanti*5, 0, SezioniPulsanti, BottomBar.Height), new Rectangle(SezioniPulsanti*5, 0, SezioniPulsanti, BottomBar.Height), GraphicsUnit.Pixel);
             }
             }
             else
@@ -1728,7 +1728,7 @@ namespace MyNote
               // The left arrow is shaded on the first page, since going back stays there.
               if(NumeroImmagineAttuale == 0)
               {
-              e.Graphics.DrawImage(bb, new Rectangle(0, 0, SezioniPulsanti, BottomBar.Height), new Rectangle(0, 0, SezioniPulsanti, BottomBar.Height), GraphicsUnit.Pixel);
+              e.Graphics.DrawImage(ombraPulsanti, new Rectangle(0, 0, SezioniPulsanti, BottomBar.Height), new Rectangle(0, 0, SezioniPulsanti, BottomBar.Height), GraphicsUnit.Pixel);
             }
             }
         }
