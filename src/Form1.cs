@@ -785,7 +785,7 @@ namespace MyNote
        pox = (short)e.X;
        poy = (short)e.Y;
        // The page number is the block's shift plus the slot within the block.
-       numeroPaginaDaSpostare = (byte)(shift + PaginaSelezionata((byte)(e.X/(MainPicture.Width/3)),(byte)(e.Y/(MainPicture.Height/3))));
+       numeroPaginaDaSpostare = (byte)(shift + PaginaSelezionata(e.X/(MainPicture.Width/3),e.Y/(MainPicture.Height/3)));
         // Holding still on a page for the timer interval (200 ms) starts a page drag. Moving more
         // than 15 px in MouseMove cancels it first. An empty slot has no page to drag.
         TimerPerSpostamentoPagine.Enabled = numeroPaginaDaSpostare < PagineTotali;
@@ -878,7 +878,7 @@ namespace MyNote
           {
             // From here NumeroImmagineAttuale is an absolute page index. It can be past the end
             // when an empty cell is tapped, hence the checks against PagineTotali below.
-            NumeroImmagineAttuale = (short)(shift + PaginaSelezionata((byte)(e.X/(MainPicture.Width/3)),(byte)(e.Y/(MainPicture.Height/3))));
+            NumeroImmagineAttuale = (short)(shift + PaginaSelezionata(e.X/(MainPicture.Width/3),e.Y/(MainPicture.Height/3)));
             
             switch(Disegna)
            {
@@ -963,7 +963,7 @@ namespace MyNote
               immagineDaSpostare = null;
           }
             
-          short PaginaDopo = (short)(shift + PaginaSelezionata((byte)(e.X/(MainPicture.Width/3)),(byte)(e.Y/(MainPicture.Height/3))));
+          short PaginaDopo = (short)(shift + PaginaSelezionata(e.X/(MainPicture.Width/3),e.Y/(MainPicture.Height/3)));
 
           // PaginaDopo and numeroPaginaDaSpostare are page numbers: the block's shift plus the slot.
           if(PaginaDopo < numeroPaginaDaSpostare)
@@ -978,7 +978,7 @@ namespace MyNote
               // The loop walks downward from the page just before the dragged one, so every rename
               // goes into a number that is already empty. Walking upward would overwrite the next
               // page.
-              for(short i = (byte)(numeroPaginaDaSpostare-1); i >= PaginaDopo; i--)
+              for(short i = (short)(numeroPaginaDaSpostare-1); i >= PaginaDopo; i--)
               {
                 File.Move(PercorsoEXE+"Note/"+i+".tmp", (PercorsoEXE+"Note/"+(i+1))+".tmp");
                 File.Move(PercorsoEXE+"Note/"+i+"_thumb.tmp", (PercorsoEXE+"Note/"+(i+1))+"_thumb.tmp");
