@@ -6,22 +6,22 @@ namespace MyNote.Tests
 {
   public class BeamTest
   {
-    // J14: in beam mode a tap on page 1's thumbnail hands "Note 1.jpg" to beam.exe, and MyNote's
+    // In beam mode a tap on page 1's thumbnail hands "Note 1.jpg" to beam.exe, and MyNote's
     // own copy is deleted once beam.exe exits. A tap on an empty slot does nothing.
     [Fact]
     public void LaPaginaVieneInviataComeJpeg()
     {
       string inviata = "/windows/Beamed/Note 1.jpg";
       File.Delete(inviata);
-      using(Form1 f = Blocco.NuovoForm())
+      using(Form1 f = Banco.NuovoForm())
       {
-        Blocco.Opzione(f, 0);
-        Blocco.Pulsante(f, 4);
-        Blocco.TapPagina(f, 40, 40);
+        Banco.Opzione(f, 0);
+        Banco.Pulsante(f, 4);
+        Banco.TapPagina(f, 40, 40);
         // An empty slot has no page to send.
-        Blocco.TapPagina(f, 120, 40);
+        Banco.TapPagina(f, 120, 40);
       }
-      Assert.False(File.Exists(Path.Combine(Blocco.Note, "Note 1.jpg")));
+      Assert.False(File.Exists(Path.Combine(Banco.Note, "Note 1.jpg")));
       byte[] jpeg = File.ReadAllBytes(inviata);
       Assert.Equal(new byte[] { 0xFF, 0xD8 }, new[] { jpeg[0], jpeg[1] });
       using(Bitmap pagina = new Bitmap(inviata))

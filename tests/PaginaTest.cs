@@ -9,154 +9,154 @@ namespace MyNote.Tests
   public class PaginaTest
   {
     static readonly int Nero = Color.Black.ToArgb();
-    static readonly int Sfondo = Blocco.Sfondo.ToArgb();
+    static readonly int Sfondo = Banco.Sfondo.ToArgb();
 
-    // J2: a stroke in the pen's colour; from size 5 a round dot; the page and its thumbnail are
+    // A stroke in the pen's colour; from size 5 a round dot; the page and its thumbnail are
     // saved when the page is left.
     [Fact]
     public void TrattoEPuntoTondoSalvatiLasciandoLaPagina()
     {
-      using(Form1 f = Blocco.NuovoForm())
+      using(Form1 f = Banco.NuovoForm())
       {
-        byte[] miniatura = File.ReadAllBytes(Path.Combine(Blocco.Note, "0_thumb.tmp"));
-        Blocco.Tratto(f, 20, 100, 220, 100);
-        Assert.Equal(Nero, Blocco.Pixel(f, 120, 100).ToArgb());
+        byte[] miniatura = File.ReadAllBytes(Path.Combine(Banco.Note, "0_thumb.tmp"));
+        Banco.Tratto(f, 20, 100, 220, 100);
+        Assert.Equal(Nero, Banco.Pixel(f, 120, 100).ToArgb());
 
-        Blocco.Pulsante(f, 1);
-        Blocco.Tocca(f, "BottomBar_Option_MouseDown", 63, 17);
-        Blocco.Pulsante(f, 1);
-        Blocco.Tratto(f, 60, 200, 60, 200);
-        Assert.Equal(Nero, Blocco.Pixel(f, 64, 200).ToArgb());
+        Banco.Pulsante(f, 1);
+        Banco.Tocca(f, "BottomBar_Option_MouseDown", 63, 17);
+        Banco.Pulsante(f, 1);
+        Banco.Tratto(f, 60, 200, 60, 200);
+        Assert.Equal(Nero, Banco.Pixel(f, 64, 200).ToArgb());
 
-        Blocco.Pulsante(f, 5);
-        Assert.True(Blocco.Segnata("0.tmp"));
-        Assert.NotEqual(miniatura, File.ReadAllBytes(Path.Combine(Blocco.Note, "0_thumb.tmp")));
+        Banco.Pulsante(f, 5);
+        Assert.True(Banco.Segnata("0.tmp"));
+        Assert.NotEqual(miniatura, File.ReadAllBytes(Path.Combine(Banco.Note, "0_thumb.tmp")));
       }
     }
 
-    // J3: the eraser paints the background 20 px wide, and the ring is drawn at the pointer.
+    // The eraser paints the background 20 px wide, and the ring is drawn at the pointer.
     [Fact]
     public void GommaLarga20PxConAnello()
     {
-      using(Form1 f = Blocco.NuovoForm())
+      using(Form1 f = Banco.NuovoForm())
       {
-        Blocco.Tratto(f, 20, 100, 220, 100);
-        Blocco.Pulsante(f, 2);
-        Blocco.Tratto(f, 120, 60, 120, 140);
-        Assert.Equal(Sfondo, Blocco.Pixel(f, 120, 100).ToArgb());
-        Assert.Equal(Sfondo, Blocco.Pixel(f, 128, 100).ToArgb());
-        Assert.Equal(Nero, Blocco.Pixel(f, 135, 100).ToArgb());
+        Banco.Tratto(f, 20, 100, 220, 100);
+        Banco.Pulsante(f, 2);
+        Banco.Tratto(f, 120, 60, 120, 140);
+        Assert.Equal(Sfondo, Banco.Pixel(f, 120, 100).ToArgb());
+        Assert.Equal(Sfondo, Banco.Pixel(f, 128, 100).ToArgb());
+        Assert.Equal(Nero, Banco.Pixel(f, 135, 100).ToArgb());
 
         using(Bitmap schermo = new Bitmap(240, 255))
         using(Graphics g = Graphics.FromImage(schermo))
         {
-          Blocco.Chiama(f, "MainPicture_Paint", null, new PaintEventArgs(g, new Rectangle(0, 0, 240, 255)));
+          Banco.Chiama(f, "MainPicture_Paint", null, new PaintEventArgs(g, new Rectangle(0, 0, 240, 255)));
           Assert.Equal(Color.DimGray.ToArgb(), schermo.GetPixel(120, 130).ToArgb());
         }
       }
     }
 
-    // J4: the slider is centred on the pointer, kept on the strip, and gives size x*50/width + 1.
+    // The slider is centred on the pointer, kept on the strip, and gives size x*50/width + 1.
     [Fact]
     public void DimensionePennaDalCursore()
     {
-      using(Form1 f = Blocco.NuovoForm())
+      using(Form1 f = Banco.NuovoForm())
       {
-        Blocco.Pulsante(f, 1);
-        Blocco.Tocca(f, "BottomBar_Option_MouseDown", 135, 17);
-        Assert.Equal((short)120, Blocco.Campo<short>(f, "PosizioneSlider"));
-        Assert.Equal((byte)26, Blocco.Campo<byte>(f, "PennaDimensione"));
+        Banco.Pulsante(f, 1);
+        Banco.Tocca(f, "BottomBar_Option_MouseDown", 135, 17);
+        Assert.Equal((short)120, Banco.Campo<short>(f, "PosizioneSlider"));
+        Assert.Equal((byte)26, Banco.Campo<byte>(f, "PennaDimensione"));
 
-        Blocco.Tocca(f, "BottomBar_Option_MouseMove", 239, 17);
-        Assert.Equal((short)210, Blocco.Campo<short>(f, "PosizioneSlider"));
-        Assert.Equal((byte)44, Blocco.Campo<byte>(f, "PennaDimensione"));
+        Banco.Tocca(f, "BottomBar_Option_MouseMove", 239, 17);
+        Assert.Equal((short)210, Banco.Campo<short>(f, "PosizioneSlider"));
+        Assert.Equal((byte)44, Banco.Campo<byte>(f, "PennaDimensione"));
       }
     }
 
-    // J5: a tap on the colour strip's second cell gives a red pen and hides the strip.
+    // A tap on the colour strip's second cell gives a red pen and hides the strip.
     [Fact]
     public void ColoreDallaStriscia()
     {
-      using(Form1 f = Blocco.NuovoForm())
+      using(Form1 f = Banco.NuovoForm())
       {
-        Blocco.Pulsante(f, 3);
-        Blocco.Tocca(f, "BottomBar_Option_MouseDown", 50, 17);
-        Assert.False(Blocco.Campo<PictureBox>(f, "BottomBar_Option").Visible);
-        Blocco.Tratto(f, 20, 100, 220, 100);
-        Assert.Equal(Color.Red.ToArgb(), Blocco.Pixel(f, 120, 100).ToArgb());
+        Banco.Pulsante(f, 3);
+        Banco.Tocca(f, "BottomBar_Option_MouseDown", 50, 17);
+        Assert.False(Banco.Campo<PictureBox>(f, "BottomBar_Option").Visible);
+        Banco.Tratto(f, 20, 100, 220, 100);
+        Assert.Equal(Color.Red.ToArgb(), Banco.Pixel(f, 120, 100).ToArgb());
         // The strip's last pixel is still in its seventh cell.
-        Blocco.Pulsante(f, 3);
-        Blocco.Tocca(f, "BottomBar_Option_MouseDown", 239, 17);
-        Blocco.Tratto(f, 20, 120, 220, 120);
-        Assert.Equal(Color.Indigo.ToArgb(), Blocco.Pixel(f, 120, 120).ToArgb());
+        Banco.Pulsante(f, 3);
+        Banco.Tocca(f, "BottomBar_Option_MouseDown", 239, 17);
+        Banco.Tratto(f, 20, 120, 220, 120);
+        Assert.Equal(Color.Indigo.ToArgb(), Banco.Pixel(f, 120, 120).ToArgb());
       }
     }
 
-    // J6: lines with the chosen spacing clear the page; noughts and crosses come at once.
+    // Lines with the chosen spacing clear the page; noughts and crosses come at once.
     [Fact]
     public void StileDellaPagina()
     {
       int linea = Color.DimGray.ToArgb();
-      using(Form1 f = Blocco.NuovoForm())
+      using(Form1 f = Banco.NuovoForm())
       {
-        Blocco.Tratto(f, 20, 100, 220, 100);
-        Blocco.Pulsante(f, 4);
-        Blocco.Tocca(f, "BottomBar_Option_MouseDown", 60, 17);
-        Assert.True(Blocco.Campo<PictureBox>(f, "BottomBar_Option").Visible);
-        Blocco.Tocca(f, "BottomBar_Option_MouseDown", 120, 17);
-        Assert.Equal(linea, Blocco.Pixel(f, 120, 45).ToArgb());
-        Assert.Equal(linea, Blocco.Pixel(f, 120, 90).ToArgb());
-        Assert.Equal(Sfondo, Blocco.Pixel(f, 120, 100).ToArgb());
-        Assert.Equal(Sfondo, Blocco.Pixel(f, 45, 20).ToArgb());
+        Banco.Tratto(f, 20, 100, 220, 100);
+        Banco.Pulsante(f, 4);
+        Banco.Tocca(f, "BottomBar_Option_MouseDown", 60, 17);
+        Assert.True(Banco.Campo<PictureBox>(f, "BottomBar_Option").Visible);
+        Banco.Tocca(f, "BottomBar_Option_MouseDown", 120, 17);
+        Assert.Equal(linea, Banco.Pixel(f, 120, 45).ToArgb());
+        Assert.Equal(linea, Banco.Pixel(f, 120, 90).ToArgb());
+        Assert.Equal(Sfondo, Banco.Pixel(f, 120, 100).ToArgb());
+        Assert.Equal(Sfondo, Banco.Pixel(f, 45, 20).ToArgb());
 
-        Blocco.Pulsante(f, 4);
-        Blocco.Tocca(f, "BottomBar_Option_MouseDown", 180, 17);
-        Assert.False(Blocco.Campo<PictureBox>(f, "BottomBar_Option").Visible);
-        Assert.Equal(linea, Blocco.Pixel(f, 80, 20).ToArgb());
-        Assert.Equal(linea, Blocco.Pixel(f, 20, 85).ToArgb());
-        Assert.Equal(Sfondo, Blocco.Pixel(f, 120, 45).ToArgb());
+        Banco.Pulsante(f, 4);
+        Banco.Tocca(f, "BottomBar_Option_MouseDown", 180, 17);
+        Assert.False(Banco.Campo<PictureBox>(f, "BottomBar_Option").Visible);
+        Assert.Equal(linea, Banco.Pixel(f, 80, 20).ToArgb());
+        Assert.Equal(linea, Banco.Pixel(f, 20, 85).ToArgb());
+        Assert.Equal(Sfondo, Banco.Pixel(f, 120, 45).ToArgb());
       }
     }
 
-    // J7: back stays on the first page, forward past the last makes a new one.
+    // Back stays on the first page, forward past the last makes a new one.
     [Fact]
     public void NavigazioneTraLePagine()
     {
-      using(Form1 f = Blocco.NuovoForm())
+      using(Form1 f = Banco.NuovoForm())
       {
-        Blocco.Pulsante(f, 0);
-        Assert.Equal("1/1", Blocco.Campo<string>(f, "StatoPagine"));
-        Blocco.Pulsante(f, 5);
-        Assert.Equal("2/2", Blocco.Campo<string>(f, "StatoPagine"));
-        Assert.True(File.Exists(Path.Combine(Blocco.Note, "1_thumb.tmp")));
-        Blocco.Pulsante(f, 0);
-        Assert.Equal("1/2", Blocco.Campo<string>(f, "StatoPagine"));
-        Blocco.Pulsante(f, 5);
-        Assert.Equal("2/2", Blocco.Campo<string>(f, "StatoPagine"));
+        Banco.Pulsante(f, 0);
+        Assert.Equal("1/1", Banco.Campo<string>(f, "StatoPagine"));
+        Banco.Pulsante(f, 5);
+        Assert.Equal("2/2", Banco.Campo<string>(f, "StatoPagine"));
+        Assert.True(File.Exists(Path.Combine(Banco.Note, "1_thumb.tmp")));
+        Banco.Pulsante(f, 0);
+        Assert.Equal("1/2", Banco.Campo<string>(f, "StatoPagine"));
+        Banco.Pulsante(f, 5);
+        Assert.Equal("2/2", Banco.Campo<string>(f, "StatoPagine"));
       }
     }
 
-    // J16: colour, style, spacing and pen size come back from settings.dat at the next start.
+    // Colour, style, spacing and pen size come back from settings.dat at the next start.
     [Fact]
     public void ImpostazioniAlRiavvio()
     {
-      using(Form1 f = Blocco.NuovoForm())
+      using(Form1 f = Banco.NuovoForm())
       {
-        Blocco.Pulsante(f, 3);
-        Blocco.Tocca(f, "BottomBar_Option_MouseDown", 190, 17);
-        Blocco.Pulsante(f, 4);
-        Blocco.Tocca(f, "BottomBar_Option_MouseDown", 140, 17);
-        Blocco.Tocca(f, "BottomBar_Option_MouseDown", 200, 17);
-        Blocco.Pulsante(f, 1);
-        Blocco.Tocca(f, "BottomBar_Option_MouseDown", 135, 17);
-        Blocco.Chiama(f, "Form1_Closing", null, new System.ComponentModel.CancelEventArgs());
+        Banco.Pulsante(f, 3);
+        Banco.Tocca(f, "BottomBar_Option_MouseDown", 190, 17);
+        Banco.Pulsante(f, 4);
+        Banco.Tocca(f, "BottomBar_Option_MouseDown", 140, 17);
+        Banco.Tocca(f, "BottomBar_Option_MouseDown", 200, 17);
+        Banco.Pulsante(f, 1);
+        Banco.Tocca(f, "BottomBar_Option_MouseDown", 135, 17);
+        Banco.Chiama(f, "Form1_Closing", null, new System.ComponentModel.CancelEventArgs());
       }
       using(Form1 f = new Form1())
       {
-        Assert.Equal((byte)5, Blocco.Campo<byte>(f, "ColoreSelezionato"));
-        Assert.Equal((byte)3, Blocco.Campo<byte>(f, "StileSelezionato"));
-        Assert.Equal((byte)2, Blocco.Campo<byte>(f, "GrandezzaStile"));
-        Assert.Equal((byte)26, Blocco.Campo<byte>(f, "PennaDimensione"));
+        Assert.Equal((byte)5, Banco.Campo<byte>(f, "ColoreSelezionato"));
+        Assert.Equal((byte)3, Banco.Campo<byte>(f, "StileSelezionato"));
+        Assert.Equal((byte)2, Banco.Campo<byte>(f, "GrandezzaStile"));
+        Assert.Equal((byte)26, Banco.Campo<byte>(f, "PennaDimensione"));
       }
     }
   }

@@ -13,7 +13,7 @@ namespace MyNote.Tests
 {
   // Starts Form1 as Program.Main does, on an emptied Note/ folder, and calls its handlers as its
   // controls do.
-  static class Blocco
+  static class Banco
   {
     const BindingFlags Privati = BindingFlags.NonPublic | BindingFlags.Instance;
 
