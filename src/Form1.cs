@@ -1543,7 +1543,7 @@ namespace MyNote
         IImagingFactory imgfactory = new ImagingFactory();
         IImage ImmagineCaricata;
         IImage Immagine;
-        Rectangle recSorg = new Rectangle(0, 0, width, height);
+        Rectangle recDest = new Rectangle(0, 0, width, height);
         Bitmap bitmap = new Bitmap(width, height);
         Graphics graphics = Graphics.FromImage(bitmap);
         IntPtr HDC = graphics.GetHdc();
@@ -1555,7 +1555,7 @@ namespace MyNote
           // context.
           imgfactory.CreateImageFromBuffer(buff, buff.Length, BufferDisposalFlag.BufferDisposalFlagNone, out ImmagineCaricata);
           ImmagineCaricata.GetThumbnail((uint)width, (uint)height, out Immagine);
-          Immagine.Draw(HDC, ref recSorg, (IntPtr)0);
+          Immagine.Draw(HDC, ref recDest, (IntPtr)0);
           // The HDC must be released before the Graphics object is disposed or the bitmap is used.
           graphics.ReleaseHdc(HDC);
           graphics.Dispose();
@@ -1569,7 +1569,7 @@ namespace MyNote
         IImagingFactory imgfactory = new ImagingFactory();
         IImage ImmagineCaricata;
         IImage Immagine;
-        Rectangle recSorg = new Rectangle(0, 0, width, height);
+        Rectangle recDest = new Rectangle(0, 0, width, height);
         Bitmap bitmap = new Bitmap(width, height);
         Graphics graphics = Graphics.FromImage(bitmap);
         IntPtr HDC = graphics.GetHdc();
@@ -1578,7 +1578,7 @@ namespace MyNote
         {
           imgfactory.CreateImageFromFile(path, out ImmagineCaricata);
           ImmagineCaricata.GetThumbnail((uint)width, (uint)height, out Immagine);
-          Immagine.Draw(HDC, ref recSorg, (IntPtr)0);
+          Immagine.Draw(HDC, ref recDest, (IntPtr)0);
           graphics.ReleaseHdc(HDC);
           graphics.Dispose();
           graphics = null;
